@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -18,6 +19,12 @@ namespace Tests
 			RegistrarServer server = new RegistrarServer(0, Agent, Password);
 			server.Start();
 			return server;
+		}
+
+		// a date as both registrar APIs write it, this many years from today
+		public static string Year(int years)
+		{
+			return DateTime.Today.AddYears(years).ToString("yyyy-MM-dd");
 		}
 
 		public static int ClosedPort()

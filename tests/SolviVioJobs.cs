@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace Tests
@@ -21,11 +20,6 @@ namespace Tests
 				"dns1", "ns1.example.net", "dns2", "ns2.example.net");
 		}
 
-		private static string Year(int years)
-		{
-			return DateTime.Today.AddYears(years).ToString("yyyy-MM-dd");
-		}
-
 		[Fact]
 		public void CheckIsFreeUntilRegistered()
 		{
@@ -41,7 +35,7 @@ namespace Tests
 			SolviVio.Domain domain = Client();
 			Register(domain, "sv-status.example", "2");
 			Assert.True(domain.Status("sv-status.example", "E"));
-			Assert.Contains("expiry=" + Year(2) + "\ndns1=ns1.example.net\ndns2=ns2.example.net", domain.ReceiveLog);
+			Assert.Contains("expiry=" + Registrar.Year(2) + "\ndns1=ns1.example.net\ndns2=ns2.example.net", domain.ReceiveLog);
 		}
 
 		[Fact]
@@ -59,9 +53,9 @@ namespace Tests
 		{
 			SolviVio.Domain domain = Client();
 			Register(domain, "sv-renew.example", "1");
-			Assert.True(domain.Renew("sv-renew.example", Year(1), "2", "E"));
+			Assert.True(domain.Renew("sv-renew.example", Registrar.Year(1), "2", "E"));
 			domain.Status("sv-renew.example", "E");
-			Assert.Contains("expiry=" + Year(3), domain.ReceiveLog);
+			Assert.Contains("expiry=" + Registrar.Year(3), domain.ReceiveLog);
 		}
 
 		[Fact]
@@ -111,7 +105,7 @@ namespace Tests
 		{
 			SolviVio.Domain domain = Client();
 			Register(domain, "sv-current.example", "1");
-			Assert.False(domain.Renew("sv-current.example", Year(2), "1", "E"));
+			Assert.False(domain.Renew("sv-current.example", Registrar.Year(2), "1", "E"));
 			Assert.Equal("bad-begindate", domain.ErrStr);
 			Assert.False(domain.ModPwd("E", "sv-current.example", "NewKey42", "NotTheKey"));
 			Assert.Equal("wrong-old-key", domain.ErrStr);

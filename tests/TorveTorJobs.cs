@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace Tests
@@ -23,11 +22,6 @@ namespace Tests
 				"primaryservername", "ns1.example.net", "secondaryservername", "ns2.example.net", "key", Key);
 		}
 
-		private static string Year(int years)
-		{
-			return DateTime.Today.AddYears(years).ToString("yyyy-MM-dd");
-		}
-
 		[Fact]
 		public void CheckIsFreeUntilRegistered()
 		{
@@ -45,7 +39,7 @@ namespace Tests
 			Register(domain, "tt-status.example", "2");
 			string password = domain.ErrStr;
 			Assert.True(domain.Status("tt-status.example", "E", Key));
-			Assert.Equal(Year(0) + "|" + Year(2) + "|" + password, domain.ErrStr);
+			Assert.Equal(Registrar.Year(0) + "|" + Registrar.Year(2) + "|" + password, domain.ErrStr);
 		}
 
 		[Fact]
@@ -66,7 +60,7 @@ namespace Tests
 			TorveTor.Domain domain = Client();
 			Register(domain, "tt-renew.example", "1");
 			Assert.True(domain.Renew("tt-renew.example", "domain", "E", "2", Key));
-			Assert.Equal(Year(3), domain.ErrStr);
+			Assert.Equal(Registrar.Year(3), domain.ErrStr);
 		}
 
 		[Fact]

@@ -126,7 +126,8 @@ namespace RegistrarStub
 					continue;
 				start = end.Index + end.Length;
 				string[] lines = text.Substring(0, end.Index).Split('\n');
-				path = lines[0].Split(' ').Length > 1 ? lines[0].Split(' ')[1] : "";
+				string[] requestLine = lines[0].Split(' ');
+				path = requestLine.Length > 1 ? requestLine[1] : "";
 				foreach (string line in lines)
 					if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
 						length = int.Parse(line.Substring(15).Trim());
@@ -346,8 +347,11 @@ namespace RegistrarStub
 			if (op == "Check")
 				return "Status:Success\nResult:" + (record == null ? "Available" : "Registered") + "\n";
 			int years = Years(Get(f, "Period"));
-			if ((op == "Add" || op == "Renew") && Get(f, "Product") == "") return Fail("504");
-			if ((op == "Add" || op == "Renew") && years == 0) return Fail("505");
+			if (op == "Add" || op == "Renew")
+			{
+				if (Get(f, "Product") == "") return Fail("504");
+				if (years == 0) return Fail("505");
+			}
 			if (op == "Add")
 			{
 				if (record != null)
@@ -378,8 +382,11 @@ namespace RegistrarStub
 		{
 			List<string> names = new List<string>();
 			foreach (string server in Servers)
-				if (Get(f, server + "ServerName") != "")
-					names.Add(Get(f, server + "ServerName"));
+			{
+				string name = Get(f, server + "ServerName");
+				if (name != "")
+					names.Add(name);
+			}
 			return names;
 		}
 	}
