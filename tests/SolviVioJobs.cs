@@ -1,3 +1,5 @@
+using System;
+using RegistrarStub;
 using Xunit;
 
 namespace Tests
@@ -35,7 +37,7 @@ namespace Tests
 			SolviVio.Domain domain = Client();
 			Register(domain, "sv-status.example", "2");
 			Assert.True(domain.Status("sv-status.example", "E"));
-			Assert.Contains("expiry=" + Registrar.Year(2) + "\ndns1=ns1.example.net\ndns2=ns2.example.net", domain.ReceiveLog);
+			Assert.EndsWith("expiry=" + Registrar.Year(2) + "\ndns1=ns1.example.net\ndns2=ns2.example.net\n", domain.ReceiveLog, StringComparison.Ordinal);
 		}
 
 		[Fact]
@@ -63,8 +65,12 @@ namespace Tests
 		{
 			SolviVio.Domain domain = Client();
 			Register(domain, "sv-contact.example", "1");
-			Assert.True((bool)Registrar.Call(domain, "Contact", "enc", "E", "dn", "sv-contact.example", "uemail", "new@example.net"));
-			Assert.Equal("new@example.net", Registrar.Server.Find("sv-contact.example").Fields["uemail"]);
+			Assert.True((bool)Registrar.Call(domain, "Contact", "enc", "E", "dn", "sv-contact.example", "uemail", "new@example.net",
+				"uname1", "张三", "uaddr1", "1 Main St & 2nd Ave"));
+			DomainRecord record = Registrar.Server.Find("sv-contact.example");
+			Assert.Equal("new@example.net", record.Fields["uemail"]);
+			Assert.Equal("张三", record.Fields["uname1"]);
+			Assert.Equal("1 Main St & 2nd Ave", record.Fields["uaddr1"]);
 		}
 
 		[Fact]

@@ -1,3 +1,4 @@
+using RegistrarStub;
 using Xunit;
 
 namespace Tests
@@ -69,8 +70,11 @@ namespace Tests
 			TorveTor.Domain domain = Client();
 			Register(domain, "tt-contact.example", "1");
 			Assert.True((bool)Registrar.Call(domain, "Contact", "domain", "tt-contact.example", "encode", "E",
-				"regemail", "owner@example.net", "key", Key));
-			Assert.Equal("owner@example.net", Registrar.Server.Find("tt-contact.example").Fields["regEmail"]);
+				"regemail", "owner@example.net", "regnamezh", "张三", "regstreeten", "1 Main St & 2nd Ave", "key", Key));
+			DomainRecord record = Registrar.Server.Find("tt-contact.example");
+			Assert.Equal("owner@example.net", record.Fields["regEmail"]);
+			Assert.Equal("张三", record.Fields["regNameZH"]);
+			Assert.Equal("1 Main St & 2nd Ave", record.Fields["regStreetEN"]);
 		}
 
 		[Fact]

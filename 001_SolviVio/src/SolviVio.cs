@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.IO ;
+using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
@@ -351,8 +352,11 @@ namespace SolviVio
 		{
 			byte[] resivebytes;
 			resivebytes = new byte[2048];
-			ns.Read(resivebytes, 0, resivebytes.Length);
-			return System.Text.Encoding.ASCII.GetString(resivebytes);
+			string resivestr = "";
+			int count;
+			while ((count = ns.Read(resivebytes, 0, resivebytes.Length)) > 0)
+				resivestr += System.Text.Encoding.ASCII.GetString(resivebytes, 0, count);
+			return resivestr;
 		}
 
 		private string HttpPost(string server, int port, string cgipath,string query)
@@ -510,28 +514,28 @@ namespace SolviVio
 			string query;
             query ="dn="+dn+"&enc="+enc+"&client="+agentNO+
                    "&checksum="+returnMD5("Register"+agentNO+agentPWD+dn+aemail+uname2)+
-                   "&period="+period+"&url="+url+"&dns1="+dns1+"&dns2="+dns2+
-                   "&uname1="+uname1+"&uname2="+uname2+"&uname3="+uname3+"&uname4="+uname4+
-                   "&location="+location+"&rname1="+rname1+"&rname2="+rname2+
-                   "&ust="+ust+"&uprov="+uprov+"&ucity1="+ucity1+"&ucity2="+ucity2+
-                   "&uaddr1="+uaddr1+"&uaddr2="+uaddr2+"&uzip="+uzip+
-                   "&utelc="+utelc+"&utela="+utela+"&uteln="+uteln+"&utele="+utele+
-                   "&ufaxc="+ufaxc+"&ufaxa="+ufaxa+"&ufaxn="+ufaxn+"&ufaxe="+ufaxe+
-                   "&uemail="+uemail+"&trade="+trade+
-                   "&aname1="+aname1+"&aname2="+aname2+
-                   "&atelc="+atelc+"&atela="+atela+"&ateln="+ateln+"&atele="+atele+
-                   "&afaxc="+afaxc+"&afaxa="+afaxa+"&afaxn="+afaxn+"&afaxe="+afaxe+
-                   "&aemail="+aemail+
-                   "&tname1="+tname1+"&tname2="+tname2+"&tunit1="+tunit1+"&tunit2="+tunit2+
-                   "&tst="+tst+"&tprov="+tprov+"&tcity1="+tcity1+"&tcity2="+tcity2+
-                   "&taddr1="+taddr1+"&taddr2="+taddr2+"&tzip="+tzip+"&temail="+temail+
-                   "&ttelc="+ttelc+"&ttela="+ttela+"&tteln="+tteln+"&ttele="+ttele+
-                   "&tfaxc="+tfaxc+"&tfaxa="+tfaxa+"&tfaxn="+tfaxn+"&tfaxe="+tfaxe+ 
-                   "&fname1="+fname1+"&fname2="+fname2+"&funit1="+funit1+"&funit2="+funit2+
-                   "&fst="+fst+"&fprov="+fprov+"&fcity1="+fcity1+"&fcity2="+fcity2+
-                   "&faddr1="+faddr1+"&faddr2="+faddr2+"&fzip="+fzip+"&femail="+femail+
-                   "&ftelc="+ftelc+"&ftela="+ftela+"&fteln="+fteln+"&ftele="+ftele+
-                   "&ffaxc="+ffaxc+"&ffaxa="+ffaxa+"&ffaxn="+ffaxn+"&ffaxe="+ffaxe;
+                   "&period="+period+"&url="+WebUtility.UrlEncode(url)+"&dns1="+dns1+"&dns2="+dns2+
+                   "&uname1="+WebUtility.UrlEncode(uname1)+"&uname2="+WebUtility.UrlEncode(uname2)+"&uname3="+WebUtility.UrlEncode(uname3)+"&uname4="+WebUtility.UrlEncode(uname4)+
+                   "&location="+WebUtility.UrlEncode(location)+"&rname1="+WebUtility.UrlEncode(rname1)+"&rname2="+WebUtility.UrlEncode(rname2)+
+                   "&ust="+WebUtility.UrlEncode(ust)+"&uprov="+WebUtility.UrlEncode(uprov)+"&ucity1="+WebUtility.UrlEncode(ucity1)+"&ucity2="+WebUtility.UrlEncode(ucity2)+
+                   "&uaddr1="+WebUtility.UrlEncode(uaddr1)+"&uaddr2="+WebUtility.UrlEncode(uaddr2)+"&uzip="+uzip+
+                   "&utelc="+WebUtility.UrlEncode(utelc)+"&utela="+WebUtility.UrlEncode(utela)+"&uteln="+WebUtility.UrlEncode(uteln)+"&utele="+WebUtility.UrlEncode(utele)+
+                   "&ufaxc="+WebUtility.UrlEncode(ufaxc)+"&ufaxa="+WebUtility.UrlEncode(ufaxa)+"&ufaxn="+WebUtility.UrlEncode(ufaxn)+"&ufaxe="+WebUtility.UrlEncode(ufaxe)+
+                   "&uemail="+WebUtility.UrlEncode(uemail)+"&trade="+trade+
+                   "&aname1="+WebUtility.UrlEncode(aname1)+"&aname2="+WebUtility.UrlEncode(aname2)+
+                   "&atelc="+WebUtility.UrlEncode(atelc)+"&atela="+WebUtility.UrlEncode(atela)+"&ateln="+WebUtility.UrlEncode(ateln)+"&atele="+WebUtility.UrlEncode(atele)+
+                   "&afaxc="+WebUtility.UrlEncode(afaxc)+"&afaxa="+WebUtility.UrlEncode(afaxa)+"&afaxn="+WebUtility.UrlEncode(afaxn)+"&afaxe="+WebUtility.UrlEncode(afaxe)+
+                   "&aemail="+WebUtility.UrlEncode(aemail)+
+                   "&tname1="+WebUtility.UrlEncode(tname1)+"&tname2="+WebUtility.UrlEncode(tname2)+"&tunit1="+WebUtility.UrlEncode(tunit1)+"&tunit2="+WebUtility.UrlEncode(tunit2)+
+                   "&tst="+WebUtility.UrlEncode(tst)+"&tprov="+WebUtility.UrlEncode(tprov)+"&tcity1="+WebUtility.UrlEncode(tcity1)+"&tcity2="+WebUtility.UrlEncode(tcity2)+
+                   "&taddr1="+WebUtility.UrlEncode(taddr1)+"&taddr2="+WebUtility.UrlEncode(taddr2)+"&tzip="+tzip+"&temail="+WebUtility.UrlEncode(temail)+
+                   "&ttelc="+WebUtility.UrlEncode(ttelc)+"&ttela="+WebUtility.UrlEncode(ttela)+"&tteln="+WebUtility.UrlEncode(tteln)+"&ttele="+WebUtility.UrlEncode(ttele)+
+                   "&tfaxc="+WebUtility.UrlEncode(tfaxc)+"&tfaxa="+WebUtility.UrlEncode(tfaxa)+"&tfaxn="+WebUtility.UrlEncode(tfaxn)+"&tfaxe="+WebUtility.UrlEncode(tfaxe)+ 
+                   "&fname1="+WebUtility.UrlEncode(fname1)+"&fname2="+WebUtility.UrlEncode(fname2)+"&funit1="+WebUtility.UrlEncode(funit1)+"&funit2="+WebUtility.UrlEncode(funit2)+
+                   "&fst="+WebUtility.UrlEncode(fst)+"&fprov="+WebUtility.UrlEncode(fprov)+"&fcity1="+WebUtility.UrlEncode(fcity1)+"&fcity2="+WebUtility.UrlEncode(fcity2)+
+                   "&faddr1="+WebUtility.UrlEncode(faddr1)+"&faddr2="+WebUtility.UrlEncode(faddr2)+"&fzip="+fzip+"&femail="+WebUtility.UrlEncode(femail)+
+                   "&ftelc="+WebUtility.UrlEncode(ftelc)+"&ftela="+WebUtility.UrlEncode(ftela)+"&fteln="+WebUtility.UrlEncode(fteln)+"&ftele="+WebUtility.UrlEncode(ftele)+
+                   "&ffaxc="+WebUtility.UrlEncode(ffaxc)+"&ffaxa="+WebUtility.UrlEncode(ffaxa)+"&ffaxn="+WebUtility.UrlEncode(ffaxn)+"&ffaxe="+WebUtility.UrlEncode(ffaxe);
 
 			sendStr=query;
 
@@ -723,27 +727,27 @@ namespace SolviVio
 			string query;
 			query="dn="+dn+"&enc="+enc+"&client="+agentNO+
                   "&checksum="+returnMD5(agentNO+agentPWD+dn+uemail+aemail)+
-                  "&uname1="+uname1+"&uname2="+uname2+"&uname3="+uname3+"&uname4="+uname4+
-                  "&location="+location+"&rname1="+rname1+"&rname2="+rname2+
-                  "&ust="+ust+"&uprov="+uprov+"&ucity1="+ucity1+"&ucity2="+ucity2+
-                  "&uaddr1="+uaddr1+"&uaddr2="+uaddr2+"&uzip="+uzip+
-                  "&utelc="+utelc+"&utela="+utela+"&uteln="+uteln+"&utele="+utele+
-                  "&ufaxc="+ufaxc+"&ufaxa="+ufaxa+"&ufaxn="+ufaxn+"&ufaxe="+ufaxe+
-                  "&uemail="+uemail+"&trade="+trade+
-                  "&aname1="+aname1+"&aname2="+aname2+
-                  "&atelc="+atelc+"&atela="+atela+"&ateln="+ateln+"&atele="+atele+
-                  "&afaxc="+afaxc+"&afaxa="+afaxa+"&afaxn="+afaxn+"&afaxe="+afaxe+
-                  "&aemail="+aemail+
-                  "&tname1="+tname1+"&tname2="+tname2+"&tunit1="+tunit1+"&tunit2="+tunit2+
-                  "&tst="+tst+"&tprov="+tprov+"&tcity1="+tcity1+"&tcity2="+tcity2+
-                  "&taddr1="+taddr1+"&taddr2="+taddr2+"&tzip="+tzip+"&temail="+temail+
-                  "&ttelc="+ttelc+"&ttela="+ttela+"&tteln="+tteln+"&ttele="+ttele+
-                  "&tfaxc="+tfaxc+"&tfaxa="+tfaxa+"&tfaxn="+tfaxn+"&tfaxe="+tfaxe+ 
-                  "&fname1="+fname1+"&fname2="+fname2+"&funit1="+funit1+"&funit2="+funit2+
-                  "&fst="+fst+"&fprov="+fprov+"&fcity1="+fcity1+"&fcity2="+fcity2+
-                  "&faddr1="+faddr1+"&faddr2="+faddr2+"&fzip="+fzip+"&femail="+femail+
-                  "&ftelc="+ftelc+"&ftela="+ftela+"&fteln="+fteln+"&ftele="+ftele+
-                  "&ffaxc="+ffaxc+"&ffaxa="+ffaxa+"&ffaxn="+ffaxn+"&ffaxe="+ffaxe;
+                  "&uname1="+WebUtility.UrlEncode(uname1)+"&uname2="+WebUtility.UrlEncode(uname2)+"&uname3="+WebUtility.UrlEncode(uname3)+"&uname4="+WebUtility.UrlEncode(uname4)+
+                  "&location="+WebUtility.UrlEncode(location)+"&rname1="+WebUtility.UrlEncode(rname1)+"&rname2="+WebUtility.UrlEncode(rname2)+
+                  "&ust="+WebUtility.UrlEncode(ust)+"&uprov="+WebUtility.UrlEncode(uprov)+"&ucity1="+WebUtility.UrlEncode(ucity1)+"&ucity2="+WebUtility.UrlEncode(ucity2)+
+                  "&uaddr1="+WebUtility.UrlEncode(uaddr1)+"&uaddr2="+WebUtility.UrlEncode(uaddr2)+"&uzip="+uzip+
+                  "&utelc="+WebUtility.UrlEncode(utelc)+"&utela="+WebUtility.UrlEncode(utela)+"&uteln="+WebUtility.UrlEncode(uteln)+"&utele="+WebUtility.UrlEncode(utele)+
+                  "&ufaxc="+WebUtility.UrlEncode(ufaxc)+"&ufaxa="+WebUtility.UrlEncode(ufaxa)+"&ufaxn="+WebUtility.UrlEncode(ufaxn)+"&ufaxe="+WebUtility.UrlEncode(ufaxe)+
+                  "&uemail="+WebUtility.UrlEncode(uemail)+"&trade="+trade+
+                  "&aname1="+WebUtility.UrlEncode(aname1)+"&aname2="+WebUtility.UrlEncode(aname2)+
+                  "&atelc="+WebUtility.UrlEncode(atelc)+"&atela="+WebUtility.UrlEncode(atela)+"&ateln="+WebUtility.UrlEncode(ateln)+"&atele="+WebUtility.UrlEncode(atele)+
+                  "&afaxc="+WebUtility.UrlEncode(afaxc)+"&afaxa="+WebUtility.UrlEncode(afaxa)+"&afaxn="+WebUtility.UrlEncode(afaxn)+"&afaxe="+WebUtility.UrlEncode(afaxe)+
+                  "&aemail="+WebUtility.UrlEncode(aemail)+
+                  "&tname1="+WebUtility.UrlEncode(tname1)+"&tname2="+WebUtility.UrlEncode(tname2)+"&tunit1="+WebUtility.UrlEncode(tunit1)+"&tunit2="+WebUtility.UrlEncode(tunit2)+
+                  "&tst="+WebUtility.UrlEncode(tst)+"&tprov="+WebUtility.UrlEncode(tprov)+"&tcity1="+WebUtility.UrlEncode(tcity1)+"&tcity2="+WebUtility.UrlEncode(tcity2)+
+                  "&taddr1="+WebUtility.UrlEncode(taddr1)+"&taddr2="+WebUtility.UrlEncode(taddr2)+"&tzip="+tzip+"&temail="+WebUtility.UrlEncode(temail)+
+                  "&ttelc="+WebUtility.UrlEncode(ttelc)+"&ttela="+WebUtility.UrlEncode(ttela)+"&tteln="+WebUtility.UrlEncode(tteln)+"&ttele="+WebUtility.UrlEncode(ttele)+
+                  "&tfaxc="+WebUtility.UrlEncode(tfaxc)+"&tfaxa="+WebUtility.UrlEncode(tfaxa)+"&tfaxn="+WebUtility.UrlEncode(tfaxn)+"&tfaxe="+WebUtility.UrlEncode(tfaxe)+ 
+                  "&fname1="+WebUtility.UrlEncode(fname1)+"&fname2="+WebUtility.UrlEncode(fname2)+"&funit1="+WebUtility.UrlEncode(funit1)+"&funit2="+WebUtility.UrlEncode(funit2)+
+                  "&fst="+WebUtility.UrlEncode(fst)+"&fprov="+WebUtility.UrlEncode(fprov)+"&fcity1="+WebUtility.UrlEncode(fcity1)+"&fcity2="+WebUtility.UrlEncode(fcity2)+
+                  "&faddr1="+WebUtility.UrlEncode(faddr1)+"&faddr2="+WebUtility.UrlEncode(faddr2)+"&fzip="+fzip+"&femail="+WebUtility.UrlEncode(femail)+
+                  "&ftelc="+WebUtility.UrlEncode(ftelc)+"&ftela="+WebUtility.UrlEncode(ftela)+"&fteln="+WebUtility.UrlEncode(fteln)+"&ftele="+WebUtility.UrlEncode(ftele)+
+                  "&ffaxc="+WebUtility.UrlEncode(ffaxc)+"&ffaxa="+WebUtility.UrlEncode(ffaxa)+"&ffaxn="+WebUtility.UrlEncode(ffaxn)+"&ffaxe="+WebUtility.UrlEncode(ffaxe);
 
 			sendStr=query;
 
@@ -771,7 +775,7 @@ namespace SolviVio
 			string query;
 			query="name="+dn+"&enc="+enc+"&client="+agentNO+
                   "&checksum="+returnMD5("ChangeProductKey"+agentNO+agentPWD+dn+enc)+
-                  "&newkey="+newkey+"&oldkey="+oldkey;
+                  "&newkey="+WebUtility.UrlEncode(newkey)+"&oldkey="+WebUtility.UrlEncode(oldkey);
 
 			sendStr=query;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
@@ -99,8 +100,11 @@ namespace TorveTor
 		private string Receive()
 		{
 			byte[] inarray = new byte[2048];
-			ns.Read(inarray,0,inarray.Length);
-			return System.Text.Encoding.ASCII.GetString(inarray);
+			string instr="";
+			int count;
+			while((count=ns.Read(inarray,0,inarray.Length)) > 0)
+				instr+=System.Text.Encoding.ASCII.GetString(inarray,0,count);
+			return instr;
 		}
 		//发送Http block
 		private string HttpPost(string server,int port,string cgipath,string query)
@@ -119,8 +123,8 @@ namespace TorveTor
 						query+
 						"\n\n\n";
 			Send(plain_block);
-			Receive();
 			recv_block=Receive();
+			CloseConn();
 			return recv_block;
 		}
 		private string HttpGet(string server,int port,string cgipath,string query)
@@ -440,7 +444,7 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=Check&"+
 						"Agent="+agentNO+"&"+
-						"Key="+key+"&"+
+						"Key="+WebUtility.UrlEncode(key)+"&"+
 						"Domain="+domain+"&"+
 						"Encode="+encode;
 			sendStr=query;
@@ -520,56 +524,56 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=Add&"+
 				"Agent="+agentNO+"&"+
-				"Key="+key+"&"+
+				"Key="+WebUtility.UrlEncode(key)+"&"+
 				"Product="+product+"&"+
 				"Domain="+domain+"&"+
 				"Encode="+encode+"&"+
 				"Period="+period+"&"+
 				"PrimaryServerName="+primaryservername+"&"+
-				"PrimaryServerModel="+primaryservermodel+"&"+
-				"PrimaryServerOS="+primaryserveros+"&"+
-				"PrimaryServerPlace="+primaryserverplace+"&"+
+				"PrimaryServerModel="+WebUtility.UrlEncode(primaryservermodel)+"&"+
+				"PrimaryServerOS="+WebUtility.UrlEncode(primaryserveros)+"&"+
+				"PrimaryServerPlace="+WebUtility.UrlEncode(primaryserverplace)+"&"+
 				"SecondaryServerName="+secondaryservername+"&"+
-				"SecondaryServerModel="+secondaryservermodel+"&"+
-				"SecondaryServerOS="+secondaryserveros+"&"+
-				"SecondaryServerPlace="+secondaryserverplace+"&"+
-				"regNameZH="+regnamezh+"&"+
-				"regNameEN="+regnameen+"&"+
-				"regCompanyZH="+regcompanyzh+"&"+
-				"regCompanyEN="+regcompanyen+"&"+
-				"regCompanyPY="+regcompanypy+"&"+
-				"regCompanyAB="+regcompanyab+"&"+
-				"regCompanyLocus="+regcompanylocus+"&"+
+				"SecondaryServerModel="+WebUtility.UrlEncode(secondaryservermodel)+"&"+
+				"SecondaryServerOS="+WebUtility.UrlEncode(secondaryserveros)+"&"+
+				"SecondaryServerPlace="+WebUtility.UrlEncode(secondaryserverplace)+"&"+
+				"regNameZH="+WebUtility.UrlEncode(regnamezh)+"&"+
+				"regNameEN="+WebUtility.UrlEncode(regnameen)+"&"+
+				"regCompanyZH="+WebUtility.UrlEncode(regcompanyzh)+"&"+
+				"regCompanyEN="+WebUtility.UrlEncode(regcompanyen)+"&"+
+				"regCompanyPY="+WebUtility.UrlEncode(regcompanypy)+"&"+
+				"regCompanyAB="+WebUtility.UrlEncode(regcompanyab)+"&"+
+				"regCompanyLocus="+WebUtility.UrlEncode(regcompanylocus)+"&"+
 				"regCompanyTrade="+regcompanytrade+"&"+
-				"regStreetZH="+regstreetzh+"&"+
-				"regStreetEN="+regstreeten+"&"+
-				"regCityZH="+regcityzh+"&"+
-				"regCityEN="+regcityen+"&"+
-				"regProvinceZH="+regprovincezh+"&"+
-				"regProvinceEN="+regprovinceen+"&"+
-				"regCountryZH="+regcountryzh+"&"+
-				"regCountryEN="+regcountryen+"&"+
+				"regStreetZH="+WebUtility.UrlEncode(regstreetzh)+"&"+
+				"regStreetEN="+WebUtility.UrlEncode(regstreeten)+"&"+
+				"regCityZH="+WebUtility.UrlEncode(regcityzh)+"&"+
+				"regCityEN="+WebUtility.UrlEncode(regcityen)+"&"+
+				"regProvinceZH="+WebUtility.UrlEncode(regprovincezh)+"&"+
+				"regProvinceEN="+WebUtility.UrlEncode(regprovinceen)+"&"+
+				"regCountryZH="+WebUtility.UrlEncode(regcountryzh)+"&"+
+				"regCountryEN="+WebUtility.UrlEncode(regcountryen)+"&"+
 				"regPostcode="+regpostcode+"&"+
-				"regPhone="+regphone+"&"+
-				"regFax="+regfax+"&"+
-				"regEmail="+regemail+"&"+
-				"adminNameZH="+adminnamezh+"&"+
-				"adminNameEN="+adminnameen+"&"+
-				"adminCompanyZH="+admincompanyzh+"&"+
-				"adminCompanyEN="+admincompanyen+"&"+
+				"regPhone="+WebUtility.UrlEncode(regphone)+"&"+
+				"regFax="+WebUtility.UrlEncode(regfax)+"&"+
+				"regEmail="+WebUtility.UrlEncode(regemail)+"&"+
+				"adminNameZH="+WebUtility.UrlEncode(adminnamezh)+"&"+
+				"adminNameEN="+WebUtility.UrlEncode(adminnameen)+"&"+
+				"adminCompanyZH="+WebUtility.UrlEncode(admincompanyzh)+"&"+
+				"adminCompanyEN="+WebUtility.UrlEncode(admincompanyen)+"&"+
 				"adminCompanyTrade="+admincompanytrade+"&"+
-				"adminStreetZH="+adminstreetzh+"&"+
-				"adminStreetEN="+adminstreeten+"&"+
-				"adminCityZH="+admincityzh+"&"+
-				"adminCityEN="+admincityen+"&"+
-				"adminProvinceZH="+adminprovincezh+"&"+
-				"adminProvinceEN="+adminprovinceen+"&"+
-				"adminCountryZH="+admincountryzh+"&"+
-				"adminCountryEN="+admincountryen+"&"+
+				"adminStreetZH="+WebUtility.UrlEncode(adminstreetzh)+"&"+
+				"adminStreetEN="+WebUtility.UrlEncode(adminstreeten)+"&"+
+				"adminCityZH="+WebUtility.UrlEncode(admincityzh)+"&"+
+				"adminCityEN="+WebUtility.UrlEncode(admincityen)+"&"+
+				"adminProvinceZH="+WebUtility.UrlEncode(adminprovincezh)+"&"+
+				"adminProvinceEN="+WebUtility.UrlEncode(adminprovinceen)+"&"+
+				"adminCountryZH="+WebUtility.UrlEncode(admincountryzh)+"&"+
+				"adminCountryEN="+WebUtility.UrlEncode(admincountryen)+"&"+
 				"adminPostcode="+adminpostcode+"&"+
-				"adminPhone="+adminphone+"&"+
-				"adminFax="+adminfax+"&"+
-				"adminEmail="+adminemail;
+				"adminPhone="+WebUtility.UrlEncode(adminphone)+"&"+
+				"adminFax="+WebUtility.UrlEncode(adminfax)+"&"+
+				"adminEmail="+WebUtility.UrlEncode(adminemail);
 			sendStr=query;
 			string rec=HttpPost(this.serverURL,this.serverPORT,req,query);
 			receiveStr=rec;
@@ -596,7 +600,7 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=Status&"+
 				"Agent="+agentNO+"&"+
-				"Key="+key+"&"+
+				"Key="+WebUtility.UrlEncode(key)+"&"+
 				"Domain="+domain+"&"+
 				"Encode="+encode;
 			sendStr=query;
@@ -663,33 +667,33 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=DNS&"+
 						"Agent="+agentNO+"&"+
-						"Key="+key+"&"+
+						"Key="+WebUtility.UrlEncode(key)+"&"+
 						"Domain="+domain+"&"+
 						"Encode="+encode+"&"+
 						"PrimaryServerName="+primaryservername+"&"+
-						"PrimaryServerModel="+primaryservermodel+"&"+
-						"PrimaryServerOS="+primaryserveros+"&"+
-						"PrimaryServerPlace="+primaryserverplace+"&"+
+						"PrimaryServerModel="+WebUtility.UrlEncode(primaryservermodel)+"&"+
+						"PrimaryServerOS="+WebUtility.UrlEncode(primaryserveros)+"&"+
+						"PrimaryServerPlace="+WebUtility.UrlEncode(primaryserverplace)+"&"+
 						"SecondaryServerName="+secondaryservername+"&"+
-						"SecondaryServerModel="+secondaryservermodel+"&"+
-						"SecondaryServerOS="+secondaryserveros+"&"+
-						"SecondaryServerPlace="+secondaryserverplace+"&"+
+						"SecondaryServerModel="+WebUtility.UrlEncode(secondaryservermodel)+"&"+
+						"SecondaryServerOS="+WebUtility.UrlEncode(secondaryserveros)+"&"+
+						"SecondaryServerPlace="+WebUtility.UrlEncode(secondaryserverplace)+"&"+
 						"ThirdServerName="+thirdservername+"&"+
-						"ThirdServerModel="+thirdservermodel+"&"+
-						"ThirdServerOS="+thirdserveros+"&"+
-						"ThirdServerPlace="+thirdserverplace+"&"+
+						"ThirdServerModel="+WebUtility.UrlEncode(thirdservermodel)+"&"+
+						"ThirdServerOS="+WebUtility.UrlEncode(thirdserveros)+"&"+
+						"ThirdServerPlace="+WebUtility.UrlEncode(thirdserverplace)+"&"+
 						"FourthServerName="+fourthservername+"&"+
-						"FourthServerModel="+fourthservermodel+"&"+
-						"FourthServerOS="+fourthserveros+"&"+
-						"FourthServerPlace="+fourthserverplace+"&"+
+						"FourthServerModel="+WebUtility.UrlEncode(fourthservermodel)+"&"+
+						"FourthServerOS="+WebUtility.UrlEncode(fourthserveros)+"&"+
+						"FourthServerPlace="+WebUtility.UrlEncode(fourthserverplace)+"&"+
 						"FifthServerName="+fifthservername+"&"+
-						"FifthServerModel="+fifthservermodel+"&"+
-						"FifthServerOS="+fifthserveros+"&"+
-						"FifthServerPlace="+fifthserverplace+"&"+
+						"FifthServerModel="+WebUtility.UrlEncode(fifthservermodel)+"&"+
+						"FifthServerOS="+WebUtility.UrlEncode(fifthserveros)+"&"+
+						"FifthServerPlace="+WebUtility.UrlEncode(fifthserverplace)+"&"+
 						"SixthServerName="+sixthservername+"&"+
-						"SixthServerModel="+sixthservermodel+"&"+
-						"SixthServerOS="+sixthserveros+"&"+
-						"SixthServerPlace="+sixthserverplace;
+						"SixthServerModel="+WebUtility.UrlEncode(sixthservermodel)+"&"+
+						"SixthServerOS="+WebUtility.UrlEncode(sixthserveros)+"&"+
+						"SixthServerPlace="+WebUtility.UrlEncode(sixthserverplace);
 			sendStr=query;
 			string rec=HttpPost(this.serverURL,this.serverPORT,req,query);
 			receiveStr=rec;
@@ -714,7 +718,7 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=Renew&"+
 				"Agent="+agentNO+"&"+
-				"Key="+key+"&"+
+				"Key="+WebUtility.UrlEncode(key)+"&"+
 				"product="+product+"&"+
 				"domain="+domain+"&"+
 				"encode="+encode+"&"+
@@ -814,75 +818,75 @@ namespace TorveTor
 			string req="/cgi-bin/epp2/EPP2Domain";
 			string query="Operation=Contact&"+
 						"Agent="+agentNO+"&"+
-						"Key="+key+"&"+
+						"Key="+WebUtility.UrlEncode(key)+"&"+
 						"Domain="+domain+"&"+
 						"Encode="+encode+"&"+
-						"regNameZH="+regnamezh+"&"+
-						"regNameEN="+regnameen+"&"+
+						"regNameZH="+WebUtility.UrlEncode(regnamezh)+"&"+
+						"regNameEN="+WebUtility.UrlEncode(regnameen)+"&"+
 						"regCompanyTrade="+regcompanytrade+"&"+
-						"regStreetZH="+regstreetzh+"&"+
-						"regStreetEN="+regstreeten+"&"+
-						"regCityZH="+regcityzh+"&"+
-						"regCityEN="+regcityen+"&"+
-						"regProvinceZH="+regprovincezh+"&"+
-						"regProvinceEN="+regprovinceen+"&"+
-						"regCountryZH="+regcountryzh+"&"+
-						"regCountryEN="+regcountryen+"&"+
+						"regStreetZH="+WebUtility.UrlEncode(regstreetzh)+"&"+
+						"regStreetEN="+WebUtility.UrlEncode(regstreeten)+"&"+
+						"regCityZH="+WebUtility.UrlEncode(regcityzh)+"&"+
+						"regCityEN="+WebUtility.UrlEncode(regcityen)+"&"+
+						"regProvinceZH="+WebUtility.UrlEncode(regprovincezh)+"&"+
+						"regProvinceEN="+WebUtility.UrlEncode(regprovinceen)+"&"+
+						"regCountryZH="+WebUtility.UrlEncode(regcountryzh)+"&"+
+						"regCountryEN="+WebUtility.UrlEncode(regcountryen)+"&"+
 						"regPostcode="+regpostcode+"&"+
-						"regPhone="+regphone+"&"+
-						"regFax="+regfax+"&"+
-						"regEmail="+regemail+"&"+
-						"adminNameZH="+adminnamezh+"&"+
-						"adminNameEN="+adminnameen+"&"+
-						"adminCompanyZH="+admincompanyzh+"&"+
-						"adminCompanyEN="+admincompanyen+"&"+
+						"regPhone="+WebUtility.UrlEncode(regphone)+"&"+
+						"regFax="+WebUtility.UrlEncode(regfax)+"&"+
+						"regEmail="+WebUtility.UrlEncode(regemail)+"&"+
+						"adminNameZH="+WebUtility.UrlEncode(adminnamezh)+"&"+
+						"adminNameEN="+WebUtility.UrlEncode(adminnameen)+"&"+
+						"adminCompanyZH="+WebUtility.UrlEncode(admincompanyzh)+"&"+
+						"adminCompanyEN="+WebUtility.UrlEncode(admincompanyen)+"&"+
 						"adminCompanyTrade="+admincompanytrade+"&"+
-						"adminStreetZH="+adminstreetzh+"&"+
-						"adminStreetEN="+adminstreeten+"&"+
-						"adminCityZH="+admincityzh+"&"+
-						"adminCityEN="+admincityen+"&"+
-						"adminProvinceZH="+adminprovincezh+"&"+
-						"adminProvinceEN="+adminprovinceen+"&"+
-						"adminCountryZH="+admincountryzh+"&"+
-						"adminCountryEN="+admincountryen+"&"+
+						"adminStreetZH="+WebUtility.UrlEncode(adminstreetzh)+"&"+
+						"adminStreetEN="+WebUtility.UrlEncode(adminstreeten)+"&"+
+						"adminCityZH="+WebUtility.UrlEncode(admincityzh)+"&"+
+						"adminCityEN="+WebUtility.UrlEncode(admincityen)+"&"+
+						"adminProvinceZH="+WebUtility.UrlEncode(adminprovincezh)+"&"+
+						"adminProvinceEN="+WebUtility.UrlEncode(adminprovinceen)+"&"+
+						"adminCountryZH="+WebUtility.UrlEncode(admincountryzh)+"&"+
+						"adminCountryEN="+WebUtility.UrlEncode(admincountryen)+"&"+
 						"adminPostcode="+adminpostcode+"&"+
-						"adminPhone="+adminphone+"&"+
-						"adminFax="+adminfax+"&"+
-						"adminEmail="+adminemail+"&"+
-						"techNameZH="+technamezh+"&"+
-						"techNameEN="+technameen+"&"+
-						"techCompanyZH="+techcompanyzh+"&"+
-						"techCompanyEN="+techcompanyen+"&"+
+						"adminPhone="+WebUtility.UrlEncode(adminphone)+"&"+
+						"adminFax="+WebUtility.UrlEncode(adminfax)+"&"+
+						"adminEmail="+WebUtility.UrlEncode(adminemail)+"&"+
+						"techNameZH="+WebUtility.UrlEncode(technamezh)+"&"+
+						"techNameEN="+WebUtility.UrlEncode(technameen)+"&"+
+						"techCompanyZH="+WebUtility.UrlEncode(techcompanyzh)+"&"+
+						"techCompanyEN="+WebUtility.UrlEncode(techcompanyen)+"&"+
 						"techCompanyTrade="+techcompanytrade+"&"+
-						"techStreetZH="+techstreetzh+"&"+
-						"techStreetEN="+techstreeten+"&"+
-						"techCityZH="+techcityzh+"&"+
-						"techCityEN="+techcityen+"&"+
-						"techProvinceZH="+techprovincezh+"&"+
-						"techProvinceEN="+techprovinceen+"&"+
-						"techCountryZH="+techcountryzh+"&"+
-						"techCountryEN="+techcountryen+"&"+
+						"techStreetZH="+WebUtility.UrlEncode(techstreetzh)+"&"+
+						"techStreetEN="+WebUtility.UrlEncode(techstreeten)+"&"+
+						"techCityZH="+WebUtility.UrlEncode(techcityzh)+"&"+
+						"techCityEN="+WebUtility.UrlEncode(techcityen)+"&"+
+						"techProvinceZH="+WebUtility.UrlEncode(techprovincezh)+"&"+
+						"techProvinceEN="+WebUtility.UrlEncode(techprovinceen)+"&"+
+						"techCountryZH="+WebUtility.UrlEncode(techcountryzh)+"&"+
+						"techCountryEN="+WebUtility.UrlEncode(techcountryen)+"&"+
 						"techPostcode="+techpostcode+"&"+
-						"techPhone="+techphone+"&"+
-						"techFax="+techfax+"&"+
-						"techEmail="+techemail+"&"+
-						"billNameZH="+billnamezh+"&"+
-						"billNameEN="+billnameen+"&"+
-						"billCompanyZH="+billcompanyzh+"&"+
-						"billCompanyEN="+billcompanyen+"&"+
+						"techPhone="+WebUtility.UrlEncode(techphone)+"&"+
+						"techFax="+WebUtility.UrlEncode(techfax)+"&"+
+						"techEmail="+WebUtility.UrlEncode(techemail)+"&"+
+						"billNameZH="+WebUtility.UrlEncode(billnamezh)+"&"+
+						"billNameEN="+WebUtility.UrlEncode(billnameen)+"&"+
+						"billCompanyZH="+WebUtility.UrlEncode(billcompanyzh)+"&"+
+						"billCompanyEN="+WebUtility.UrlEncode(billcompanyen)+"&"+
 						"billCompanyTrade="+billcompanytrade+"&"+
-						"billStreetZH="+billstreetzh+"&"+
-						"billStreetEN="+billstreeten+"&"+
-						"billCityZH="+billcityzh+"&"+
-						"billCityEN="+billcityen+"&"+
-						"billProvinceZH="+billprovincezh+"&"+
-						"billProvinceEN="+billprovinceen+"&"+
-						"billCountryZH="+billcountryzh+"&"+
-						"billCountryEN="+billcountryen+"&"+
+						"billStreetZH="+WebUtility.UrlEncode(billstreetzh)+"&"+
+						"billStreetEN="+WebUtility.UrlEncode(billstreeten)+"&"+
+						"billCityZH="+WebUtility.UrlEncode(billcityzh)+"&"+
+						"billCityEN="+WebUtility.UrlEncode(billcityen)+"&"+
+						"billProvinceZH="+WebUtility.UrlEncode(billprovincezh)+"&"+
+						"billProvinceEN="+WebUtility.UrlEncode(billprovinceen)+"&"+
+						"billCountryZH="+WebUtility.UrlEncode(billcountryzh)+"&"+
+						"billCountryEN="+WebUtility.UrlEncode(billcountryen)+"&"+
 						"billPostcode="+billpostcode+"&"+
-						"billPhone="+billphone+"&"+
-						"billFax="+billfax+"&"+
-						"billEmail="+billemail;
+						"billPhone="+WebUtility.UrlEncode(billphone)+"&"+
+						"billFax="+WebUtility.UrlEncode(billfax)+"&"+
+						"billEmail="+WebUtility.UrlEncode(billemail);
 			sendStr=query;
 			string rec=HttpPost(this.serverURL,this.serverPORT,req,query);
 			receiveStr=rec;
@@ -907,8 +911,8 @@ namespace TorveTor
 						"enc=E&"+
 						"client="+agentNO+"&"+
 						"checksum="+returnMD5("ChangeProductKey"+agentNO+agentPWD+dn+"E")+"&"+
-						"newkey="+newkey+"&"+
-						"oldkey="+oldkey;
+						"newkey="+WebUtility.UrlEncode(newkey)+"&"+
+						"oldkey="+WebUtility.UrlEncode(oldkey);
 			string rec=HttpPost(this.serverURL,this.serverPORT,req,query);
 			if(Regex.IsMatch(rec,"succkey="))
 				return true;
@@ -932,7 +936,7 @@ namespace TorveTor
 			string query="enc=E&"+
 						"client="+agentNO+"&"+
 						"name="+name+"&"+
-						"keyname=Password&"+
+						"keyname="+keyname+"&"+
 						"checksum="+returnMD5("GetProductKey"+agentNO+agentPWD+name+"E");
 			string rec=HttpPost(this.serverURL,this.serverPORT,req,query);
 			if(Regex.IsMatch(rec,"key="))

@@ -34,7 +34,7 @@ namespace SolviVioExample
 		private static void Show(string call, object result, SolviVio.Domain domain)
 		{
 			Console.WriteLine(call + " -> " + result + ", ErrStr: " + domain.ErrStr);
-			Console.WriteLine("  reply: " + domain.ReceiveLog.TrimEnd('\0').Replace("\n", "\n  "));
+			Console.WriteLine("  reply: " + domain.ReceiveLog.Replace("\n", "\n  "));
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace TorveTorExample
 		private static void Show(string call, object result, TorveTor.Domain domain)
 		{
 			Console.WriteLine(call + " -> " + result + ", ErrStr: " + domain.ErrStr);
-			Console.WriteLine("  reply: " + domain.ReceiveLog.TrimEnd('\0').Replace("\n", "\n  "));
+			Console.WriteLine("  reply: " + domain.ReceiveLog.Replace("\n", "\n  "));
 		}
 	}
 }

@@ -87,16 +87,7 @@ namespace RegistrarStub
 					body = Answer(path, fields);
 				string head = "HTTP/1.1 200 OK\r\nContent-Type: text/plain\r\nContent-Length: " + body.Length +
 					"\r\nConnection: close\r\n\r\n";
-				// TorveTor's client keeps only its second read, so its replies come in two parts
-				if (path == EppPath)
-				{
-					Write(ns, head);
-					ns.Flush();
-					Thread.Sleep(200);
-					Write(ns, body);
-				}
-				else
-					Write(ns, head + body);
+				Write(ns, head + body);
 				client.Client.Shutdown(SocketShutdown.Send);
 			}
 		}
@@ -107,7 +98,7 @@ namespace RegistrarStub
 			ns.Write(bytes, 0, bytes.Length);
 		}
 
-		// Header lines up to the blank line, then Content-Length characters of body split on & and the first =
+		// Header lines up to the blank line, then Content-Length characters of body split on & and the first =, URL-decoded
 		private static bool ReadRequest(NetworkStream ns, out string path, out Dictionary<string, string> fields)
 		{
 			path = null;
@@ -139,7 +130,7 @@ namespace RegistrarStub
 			{
 				int eq = pair.IndexOf('=');
 				if (eq > 0)
-					fields[pair.Substring(0, eq)] = pair.Substring(eq + 1);
+					fields[WebUtility.UrlDecode(pair.Substring(0, eq))] = WebUtility.UrlDecode(pair.Substring(eq + 1));
 			}
 			return true;
 		}
