@@ -291,24 +291,24 @@ namespace SolviVio
 			}
 		}
 
-		public void Server(string instr)
+		public void Server(string server)
 		{
-			serverURL = instr;
+			serverURL = server;
 		}
 		
-		public void Port (int instr)
+		public void Port (int port)
 		{
-			serverPORT = instr;
+			serverPORT = port;
 		}
 		
-		public void agentName(string instr)
+		public void agentName(string agentno)
 		{
-			agentNO = instr;
+			agentNO = agentno;
 		}
 		
-		public void agentPassword(string instr)
+		public void agentPassword(string agentpwd)
 		{
-			agentPWD = instr;
+			agentPWD = agentpwd;
 		}
 
 		private bool InitConn(string servername , int serverport)
@@ -341,22 +341,22 @@ namespace SolviVio
 			}
 		}
 
-		private void Send(string outsteam)
+		private void Send(string outstream)
 		{
 			byte[] sendbytes;
-			sendbytes = System.Text.Encoding.ASCII.GetBytes(outsteam.ToCharArray());
+			sendbytes = System.Text.Encoding.ASCII.GetBytes(outstream.ToCharArray());
 			ns.Write(sendbytes, 0, sendbytes.Length);
 		}
 
 		private string Receive()
 		{
-			byte[] resivebytes;
-			resivebytes = new byte[2048];
-			string resivestr = "";
+			byte[] receivebytes;
+			receivebytes = new byte[2048];
+			string receivestr = "";
 			int count;
-			while ((count = ns.Read(resivebytes, 0, resivebytes.Length)) > 0)
-				resivestr += System.Text.Encoding.ASCII.GetString(resivebytes, 0, count);
-			return resivestr;
+			while ((count = ns.Read(receivebytes, 0, receivebytes.Length)) > 0)
+				receivestr += System.Text.Encoding.ASCII.GetString(receivebytes, 0, count);
+			return receivestr;
 		}
 
 		private string HttpPost(string server, int port, string cgipath,string query)
@@ -386,13 +386,13 @@ namespace SolviVio
 				return "connection fail";
 
         	string querylen = Convert.ToString(query.Length);
-			string poststr;
-			poststr ="GET "+cgipath+" HTTP/1.1\n"+
+			string getstr;
+			getstr ="GET "+cgipath+" HTTP/1.1\n"+
 			              "Accept:*/*\nHOST:"+server+"\n"+
 			              "User-Agent:DNS-DIY/1.0\nConnection:Keep-Alive\n"+
 			              "\n\n\n";
 
-            this.Send(poststr);
+            this.Send(getstr);
 			string responstr;
 			responstr=this.Receive();
 			return responstr;

@@ -46,21 +46,21 @@ namespace TorveTor
 				return this.receiveStr;
 			}
 		}
-		public void Server(string instr)
+		public void Server(string server)
 		{
-			this.serverURL=instr;
+			this.serverURL=server;
 		}
-		public void Port(int instr)
+		public void Port(int port)
 		{
-			this.serverPORT=instr;
+			this.serverPORT=port;
 		}
-		public void agentName(string instr)
+		public void agentName(string agentno)
 		{
-			this.agentNO=instr;
+			this.agentNO=agentno;
 		}
-		public void agentPassword(string instr)
+		public void agentPassword(string agentpwd)
 		{
-			this.agentPWD=instr;
+			this.agentPWD=agentpwd;
 		}
 		//初始化连接
 		private bool InitConn(string servername, int serverport)
@@ -92,9 +92,9 @@ namespace TorveTor
 			}
 		}
 		//传送到服务器
-		private void Send(string outsteam)
+		private void Send(string outstream)
 		{
-			byte[] outarray = System.Text.Encoding.ASCII.GetBytes(outsteam.ToCharArray());
+			byte[] outarray = System.Text.Encoding.ASCII.GetBytes(outstream.ToCharArray());
 			ns.Write(outarray,0,outarray.Length);
 		}
 		private string Receive()
@@ -113,12 +113,12 @@ namespace TorveTor
 				return "connection fail";
 			string plain_block="";
 			string recv_block="";
-			string Length=Convert.ToString(query.Length);
+			string querylen=Convert.ToString(query.Length);
 			plain_block="POST "+cgipath+" HTTP/1.1\n"+
 						"Accept:*/*\n"+
 						"HOST:"+server+"\n"+
 						"Connection:Close\n"+
-						"Content-Length:"+Length+"\n"+
+						"Content-Length:"+querylen+"\n"+
 						"Content-Type: application/x-www-form-urlencoded\n\n"+
 						query+
 						"\n\n\n";
