@@ -344,7 +344,7 @@ namespace SolviVio
 		private void Send(string outstream)
 		{
 			byte[] sendbytes;
-			sendbytes = System.Text.Encoding.ASCII.GetBytes(outstream.ToCharArray());
+			sendbytes = System.Text.Encoding.ASCII.GetBytes(outstream);
 			ns.Write(sendbytes, 0, sendbytes.Length);
 		}
 
@@ -385,7 +385,6 @@ namespace SolviVio
 			if(InitConn(server, port )==false)
 				return "connection fail";
 
-        	string querylen = Convert.ToString(query.Length);
 			string getstr;
 			getstr ="GET "+cgipath+" HTTP/1.1\n"+
 			              "Accept:*/*\nHOST:"+server+"\n"+
@@ -824,9 +823,7 @@ namespace SolviVio
 
 				Match m = r.Match(retstr);
 
-				string retpwd=m.Value.Replace("key=","");
-
-				return retpwd;
+				return m.Value.Replace("key=","");
 			}
 			else
 			{

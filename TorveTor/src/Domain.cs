@@ -94,7 +94,7 @@ namespace TorveTor
 		//传送到服务器
 		private void Send(string outstream)
 		{
-			byte[] outarray = System.Text.Encoding.ASCII.GetBytes(outstream.ToCharArray());
+			byte[] outarray = System.Text.Encoding.ASCII.GetBytes(outstream);
 			ns.Write(outarray,0,outarray.Length);
 		}
 		private string Receive()
@@ -133,7 +133,6 @@ namespace TorveTor
 				return "connection fail";
 			string plain_block="";
 			string recv_block="";
-			string Length=Convert.ToString(query.Length);
 			plain_block="GET "+cgipath+" HTTP/1.1\n"+
 						"Accept:*/*\n"+
 						"HOST:"+server+"\n"+
@@ -155,10 +154,9 @@ namespace TorveTor
 			return output.ToLower();
 		}
 		//取出错误代码中的中文串
-		private string GetMyErr(string instr)
+		private string GetMyErr(string errno)
 		{
-			string type=instr;
-			switch(type)
+			switch(errno)
 			{
 				case "500":
 					return "无操作方法";
@@ -944,8 +942,7 @@ namespace TorveTor
 				string p="key=[-0-9A-Za-z]*";
 				Regex r=new Regex(p,RegexOptions.IgnoreCase);
 				Match m=r.Match(rec);
-				string key=m.Value.Replace("key=","");
-				return key;
+				return m.Value.Replace("key=","");
 			}
 			else
 			{
